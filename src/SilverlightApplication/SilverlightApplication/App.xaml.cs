@@ -5,7 +5,6 @@ namespace WordTransitionHelper
     using System.IO;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Ink;
     using System.Windows.Media.Animation;
     using TransitionCommon;
     using System.IO.IsolatedStorage;

@@ -1,0 +1,5 @@
+namespace WordTransitionHelper
+{
+    /// <summary>The smallest presenter, used in admin mode.</summary>
+    public class TestPresenter : FlipPresenter { }
+}

@@ -1,0 +1,44 @@
+namespace WordTransitionHelper.Tests
+{
+    using System.Windows;
+    using System.Windows.Controls.Primitives;
+    using TransitionCommon;
+    using Xunit;
+
+    /// <summary>
+    /// What no user start reaches: the ribbon's mode as FlipPresenter sets it, and the pages' SetClickEvent.
+    /// </summary>
+    public class ViewTests
+    {
+        [Fact]
+        public void FlipPresenterStopsTheRibbonsMouseInput()
+        {
+            FlipPresenter presenter = new FlipPresenter();
+            ButtonBase paste = (ButtonBase)((Word2010Control)presenter.FindName("RibbonCtrl2010")).FindItem("PasteButton");
+            bool clicked = false;
+            paste.Click += (sender, e) => clicked = true;
+            paste.MouseClick();
+            Assert.False(clicked);
+        }
+
+        [Fact]
+        public void SetClickEventMakesClickRectClickThePage()
+        {
+            Office2010ControlBase[] pages =
+            {
+                new Word2010Backstage(), new Word2010BackstageInfo(), new Word2010BackstageShare(), new Word2010BackstageShareEMail(), new Word2010BackstageOptions(),
+                new Word2010BackstagePrint(), new Word2010BackstageNew(), new Word2010BackstageHelp(), new Word2010BackstageRecent()
+            };
+            foreach (Office2010ControlBase page in pages)
+            {
+                int clicks = 0;
+                page.Click += (senderName, pathText) => clicks++;
+                UIElement clickRect = (UIElement)page.FindName("ClickRect");
+                clickRect.MouseClick();
+                page.GetType().GetMethod("SetClickEvent").Invoke(page, null);
+                clickRect.MouseClick();
+                Assert.Equal(1, clicks);
+            }
+        }
+    }
+}

@@ -70,17 +70,13 @@ namespace System.Windows.Threading
 
         public TimeSpan Interval { get; set; }
 
-        public bool IsEnabled { get; private set; }
-
         public void Start()
         {
-            this.IsEnabled = true;
             this.Next(++this.generation);
         }
 
         public void Stop()
         {
-            this.IsEnabled = false;
             this.generation++;
         }
 

@@ -23,9 +23,9 @@ namespace System.Windows
         public bool Handled { get; set; }
     }
 
+    /// <summary>No update is ever found.</summary>
     public class CheckAndDownloadUpdateCompletedEventArgs : EventArgs
     {
-        public bool UpdateAvailable => false;
     }
 
     public class Deployment : DependencyObject

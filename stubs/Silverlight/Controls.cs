@@ -46,13 +46,7 @@ namespace System.Windows.Controls
     {
         public FontFamily FontFamily { get; set; }
 
-        public double FontSize { get; set; }
-
-        public FontWeight FontWeight { get; set; }
-
         public FontSource FontSource { get; set; }
-
-        public Brush Background { get; set; }
     }
 
     public class ContentControl : Control
@@ -128,8 +122,6 @@ namespace System.Windows.Controls
     {
         public double Value { get; set; }
 
-        public double Minimum { get; set; }
-
         public double Maximum { get; set; } = 100;
     }
 
@@ -141,8 +133,6 @@ namespace System.Windows.Controls
         }
 
         public UIElementCollection Children { get; }
-
-        public Brush Background { get; set; }
 
         internal override IEnumerable<UIElement> Kids => this.Children;
     }
@@ -266,8 +256,6 @@ namespace System.Windows.Shapes
 
 namespace System.Windows.Media
 {
-    using System.IO;
-
     public class FontFamily
     {
         public FontFamily(string familyName)
@@ -280,9 +268,6 @@ namespace System.Windows.Media
 
     public class FontSource
     {
-        public FontSource(Stream stream)
-        {
-        }
     }
 
     public abstract class Brush : DependencyObject
@@ -308,12 +293,6 @@ namespace System.Windows.Media
     public class PlaneProjection : Projection
     {
         public static readonly DependencyProperty RotationYProperty = new DependencyProperty(0.0);
-
-        public double RotationY
-        {
-            get { return (double)this.GetValue(RotationYProperty); }
-            set { this.SetValue(RotationYProperty, value); }
-        }
     }
 
     public class Transform : DependencyObject
@@ -337,13 +316,7 @@ namespace System.Windows.Media.Effects
 
     public class BlurEffect : Effect
     {
-        public static readonly DependencyProperty RadiusProperty = new DependencyProperty(5.0);
-
-        public double Radius
-        {
-            get { return (double)this.GetValue(RadiusProperty); }
-            set { this.SetValue(RadiusProperty, value); }
-        }
+        public static readonly DependencyProperty RadiusProperty = new DependencyProperty(0.0);
     }
 }
 

@@ -39,10 +39,6 @@ namespace System.Windows
 
     public struct Thickness
     {
-        public Thickness(double uniform) : this(uniform, uniform, uniform, uniform)
-        {
-        }
-
         public Thickness(double left, double top, double right, double bottom)
         {
             this.Left = left;
@@ -77,8 +73,6 @@ namespace System.Windows
 
     public static class FontWeights
     {
-        public static FontWeight Normal => new FontWeight { Weight = 400 };
-
         public static FontWeight Bold => new FontWeight { Weight = 700 };
     }
 
@@ -211,10 +205,6 @@ namespace System.Windows
                 }
 
                 e.MouseLeftButtonUp?.Invoke(e, args);
-                if (args.Handled)
-                {
-                    return;
-                }
             }
         }
 
@@ -266,19 +256,15 @@ namespace System.Windows
 
         public double Width { get; set; } = double.NaN;
 
-        public double Height { get; set; } = double.NaN;
-
         public double ActualWidth => double.IsNaN(this.Width) ? 0 : this.Width;
 
-        public double ActualHeight => double.IsNaN(this.Height) ? 0 : this.Height;
+        public double ActualHeight => 0;
 
         public Thickness Margin { get; set; }
 
         public HorizontalAlignment HorizontalAlignment { get; set; }
 
         public VerticalAlignment VerticalAlignment { get; set; }
-
-        public object Tag { get; set; }
 
         public ResourceDictionary Resources { get; } = new ResourceDictionary();
 
@@ -332,6 +318,5 @@ namespace System.Windows.Input
 
     public class MouseButtonEventArgs : MouseEventArgs
     {
-        public bool Handled { get; set; }
     }
 }

@@ -1,12 +1,16 @@
 namespace WordTransitionHelper.Tests
 {
+    using System.Diagnostics;
+    using System.Threading;
     using System.Windows;
     using System.Windows.Controls.Primitives;
+    using System.Windows.Threading;
+    using Infusion.Silverlight.Controls.Ribbon;
     using TransitionCommon;
     using Xunit;
 
     /// <summary>
-    /// What no user start reaches: the ribbon's mode as FlipPresenter sets it, and the pages' SetClickEvent.
+    /// What no user start reaches: the ribbon's mode as FlipPresenter sets it, the pages' SetClickEvent, and the rules of a sequence's run.
     /// </summary>
     public class ViewTests
     {
@@ -39,6 +43,25 @@ namespace WordTransitionHelper.Tests
                 clickRect.MouseClick();
                 Assert.Equal(1, clicks);
             }
+        }
+
+        [Fact]
+        public void ASequencePassesOverUnknownNamesSelectsATabAndEndsOnce()
+        {
+            FlipPresenter presenter = new FlipPresenter();
+            TransitionSequence seq = presenter.GetSequence("Test");
+            seq.Items.Add(new TransitionSequenceItem { Name = "NoSuchElement", CommandType = TransitionCommandType.Click });
+            seq.Items.Add(new TransitionSequenceItem { Name = "InsertTab", CommandType = TransitionCommandType.Click });
+            int ended = 0;
+            seq.PropertyChanged += (sender, e) => ended++;
+            presenter.RunSequence(seq);
+            for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 4500; Thread.Sleep(5))
+            {
+                Dispatcher.Current.RunOne();
+            }
+
+            Assert.Equal(1, ended);
+            Assert.Equal(1, ((Ribbon)((RibbonTab)presenter.GetElement("InsertTab")).Parent).SelectedTabIndex);
         }
     }
 }

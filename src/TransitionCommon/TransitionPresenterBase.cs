@@ -32,6 +32,14 @@ namespace TransitionCommon
 
         public List<TransitionViewMetaData> Views { get; private set; }
 
+        /// <summary>
+        /// The child-window views that are animated in.
+        /// </summary>
+        private IEnumerable<TransitionViewMetaData> ShownChildWindows
+        {
+            get { return this.Views.Where(v => v.IsChildWindow && v.GetControl().IsHitTestVisible); }
+        }
+
         public virtual void InitializeViews()
         {
         }
@@ -108,7 +116,7 @@ namespace TransitionCommon
 
         public void HideAllChildWindows()
         {
-            foreach (TransitionViewMetaData meta in this.Views.Where(v => v.IsChildWindow && v.GetControl().IsHitTestVisible))
+            foreach (TransitionViewMetaData meta in this.ShownChildWindows)
             {
                 ((Office2010ControlBase)meta.GetControl()).AnimateOut();
             }
@@ -149,7 +157,7 @@ namespace TransitionCommon
             WriteableBitmap bitmap = new WriteableBitmap(element, null);
             if (withChildWindows)
             {
-                foreach (TransitionViewMetaData meta in this.Views.Where(v => v.IsChildWindow && v.GetControl().IsHitTestVisible))
+                foreach (TransitionViewMetaData meta in this.ShownChildWindows)
                 {
                     bitmap.Render(meta.GetControl(), null);
                 }

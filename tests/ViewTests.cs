@@ -46,7 +46,7 @@ namespace WordTransitionHelper.Tests
         }
 
         [Fact]
-        public void ASequencePassesOverUnknownNamesSelectsATabAndEndsOnce()
+        public void ASequencePassesOverUnknownNamesSelectsATabAndEndsOnceEvenWithNoSteps()
         {
             FlipPresenter presenter = new FlipPresenter();
             TransitionSequence seq = presenter.GetSequence("Test");
@@ -62,6 +62,16 @@ namespace WordTransitionHelper.Tests
 
             Assert.Equal(1, ended);
             Assert.Equal(1, ((Ribbon)((RibbonTab)presenter.GetElement("InsertTab")).Parent).SelectedTabIndex);
+
+            TransitionSequence empty = presenter.GetSequence("NoSuchSequence");
+            empty.PropertyChanged += (sender, e) => ended++;
+            presenter.RunSequence(empty);
+            for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 1500; Thread.Sleep(5))
+            {
+                Dispatcher.Current.RunOne();
+            }
+
+            Assert.Equal(2, ended);
         }
     }
 }

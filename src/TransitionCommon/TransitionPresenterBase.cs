@@ -130,8 +130,8 @@ namespace TransitionCommon
             this.SequenceCleanup();
             this.runningSequence = seq;
             this.runningStep = 0;
-            this.PlayStep();
             this.sequenceTimer.Start();
+            this.PlayStep();
         }
 
         public void SequenceCleanup()

@@ -55,10 +55,7 @@ namespace WordTransitionHelper.Tests
             int ended = 0;
             seq.PropertyChanged += (sender, e) => ended++;
             presenter.RunSequence(seq);
-            for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 4500; Thread.Sleep(5))
-            {
-                Dispatcher.Current.RunOne();
-            }
+            RunDispatcherFor(4500);
 
             Assert.Equal(1, ended);
             Assert.Equal(1, ((Ribbon)((RibbonTab)presenter.GetElement("InsertTab")).Parent).SelectedTabIndex);
@@ -66,12 +63,17 @@ namespace WordTransitionHelper.Tests
             TransitionSequence empty = presenter.GetSequence("NoSuchSequence");
             empty.PropertyChanged += (sender, e) => ended++;
             presenter.RunSequence(empty);
-            for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 1500; Thread.Sleep(5))
+            RunDispatcherFor(1500);
+
+            Assert.Equal(2, ended);
+        }
+
+        private static void RunDispatcherFor(int milliseconds)
+        {
+            for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < milliseconds; Thread.Sleep(5))
             {
                 Dispatcher.Current.RunOne();
             }
-
-            Assert.Equal(2, ended);
         }
     }
 }

@@ -88,7 +88,7 @@ namespace WordTransitionHelper
                 }
 
             }
-            this.MouseLeftButtonUp += new MouseButtonEventHandler(FlipPresenter_MouseLeftButtonDown);
+            this.MouseLeftButtonUp += new MouseButtonEventHandler(FlipPresenter_MouseLeftButtonUp);
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace WordTransitionHelper
         /// </summary>
         /// <param name="sender">object invoking the event.</param>
         /// <param name="e">Instance of Event Arguments.</param>
-        void FlipPresenter_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        void FlipPresenter_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (this.RibbonCtrl2010.Opacity == 1)
                 ViewPassive_Click("",string.Empty);           

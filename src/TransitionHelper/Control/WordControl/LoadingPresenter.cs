@@ -66,7 +66,7 @@ namespace WordTransitionHelper
         private void LoadUI()
         {
             //After resource is downloaded, start to launch custom presenter
-            (this.uc as FrameworkElement).LayoutUpdated += 
+            this.uc.LayoutUpdated += 
                 new EventHandler(uc_LayoutUpdated);
             
             uc.Opacity = 0.0;
@@ -77,18 +77,18 @@ namespace WordTransitionHelper
             LayoutRoot.Children.Add(uc);
 
             btnClose.Content = LibraryStringManager.GetStringByName("btnCloseTxt");
-            TextBlock tb1 = new TextBlock();
-            tb1.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
-            tb1.FontFamily = Infusion.Silverlight.Controls.FontManager.FontFamily;
-            tb1.Text = LibraryStringManager.GetStringByName("btnCloseToolTip");
-            btnCloseToolTip.Content = tb1;
+            TextBlock tbCloseToolTipTxt = new TextBlock();
+            tbCloseToolTipTxt.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
+            tbCloseToolTipTxt.FontFamily = Infusion.Silverlight.Controls.FontManager.FontFamily;
+            tbCloseToolTipTxt.Text = LibraryStringManager.GetStringByName("btnCloseToolTip");
+            btnCloseToolTip.Content = tbCloseToolTipTxt;
             btnReference.Content = LibraryStringManager.GetStringByName("btnReferneceTxt");
             btnReference.NavigateUri = new Uri(LibraryStringManager.GetStringByName("ReffLink"),UriKind.Absolute);
-            TextBlock tb2 = new TextBlock();
-            tb2.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
-            tb2.FontFamily = Infusion.Silverlight.Controls.FontManager.FontFamily;
-            tb2.Text = LibraryStringManager.GetStringByName("btnReferneceToolTip");
-            btnReferneceToolTip.Content = tb2;
+            TextBlock tbRefLinkToolTipTxt = new TextBlock();
+            tbRefLinkToolTipTxt.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
+            tbRefLinkToolTipTxt.FontFamily = Infusion.Silverlight.Controls.FontManager.FontFamily;
+            tbRefLinkToolTipTxt.Text = LibraryStringManager.GetStringByName("btnReferneceToolTip");
+            btnReferneceToolTip.Content = tbRefLinkToolTipTxt;
             tbCopyright.Text = LibraryStringManager.GetStringByName("tbCopyright");
             tbCopyright.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
             percentageText.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
@@ -96,43 +96,43 @@ namespace WordTransitionHelper
             infoText.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
             StartTB.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
 
-            TextBlock tb4 = new TextBlock();
-            tb4.TextWrapping = TextWrapping.Wrap;
-            tb4.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
-			tb4.FontFamily = Infusion.Silverlight.Controls.FontManager.FontFamily;
+            TextBlock tbInstallToolTipTxt = new TextBlock();
+            tbInstallToolTipTxt.TextWrapping = TextWrapping.Wrap;
+            tbInstallToolTipTxt.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
+			tbInstallToolTipTxt.FontFamily = Infusion.Silverlight.Controls.FontManager.FontFamily;
 			if (Application.Current.InstallState == InstallState.Installed) {
                 if (Application.Current.IsRunningOutOfBrowser)
                 {
                     btnClose.Visibility = Visibility.Collapsed;
                 }
-                tb4.Text = LibraryStringManager.GetStringByName("UninstallTxt");
-                if (tb4.ActualWidth > 650) tb4.Width = 650;
+                tbInstallToolTipTxt.Text = LibraryStringManager.GetStringByName("UninstallTxt");
+                if (tbInstallToolTipTxt.ActualWidth > 650) tbInstallToolTipTxt.Width = 650;
                 btnInstall.Content = LibraryStringManager.GetStringByName("UninstallBtnTxt");
             } else {
                 btnInstall.Content = LibraryStringManager.GetStringByName("btnInstallTxt");
-                tb4.Text = LibraryStringManager.GetStringByName("btnInstallToolTip");
+                tbInstallToolTipTxt.Text = LibraryStringManager.GetStringByName("btnInstallToolTip");
 			}
-			btnInstallToolTip.Content = tb4;
+			btnInstallToolTip.Content = tbInstallToolTipTxt;
 
             topNavButtons.Visibility = Visibility.Visible;
 
             tbAppTitle.FontSource = Infusion.Silverlight.Controls.FontManager.FontSource;
-			string tagString = LibraryStringManager.GetStringByName("AppTitleTxt");
-			string[] tagArray = tagString.Split('®');
-            if (tagArray.Length > 1)
+			string appTitle = LibraryStringManager.GetStringByName("AppTitleTxt");
+			string[] parts = appTitle.Split('®');
+            if (parts.Length > 1)
             {
                 tbAppTitle.Inlines.Clear();
-                for (int i = 0; i < tagArray.Length; i++)
+                for (int i = 0; i < parts.Length; i++)
                 {
-                    Run tagRun = new Run();
-                    tagRun.Text = tagArray[i];
-                    tbAppTitle.Inlines.Add(tagRun);
-                    if (i < tagArray.Length - 1)
+                    Run partRun = new Run();
+                    partRun.Text = parts[i];
+                    tbAppTitle.Inlines.Add(partRun);
+                    if (i < parts.Length - 1)
                     {
-                        Run gtRun = new Run();
-                        gtRun.Text = "®";
-                        gtRun.FontSize = 12;
-                        tbAppTitle.Inlines.Add(gtRun);                        
+                        Run markRun = new Run();
+                        markRun.Text = "®";
+                        markRun.FontSize = 12;
+                        tbAppTitle.Inlines.Add(markRun);                        
                     }
                 }
             }

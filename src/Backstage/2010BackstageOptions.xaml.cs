@@ -29,7 +29,7 @@ namespace WordTransitionHelper
             //Loading the appropriate XML file
             string myXmlString = ConfigManager.GetXMLURI("2010RibbonBackstageOptions");
             Uri xmlToUse = new Uri(myXmlString, UriKind.Relative);
-            StreamResourceInfo xmlUri = Application.GetResourceStream(ConfigManager.ResourceZIP, xmlToUse);
+            StreamResourceInfo info = Application.GetResourceStream(ConfigManager.ResourceZIP, xmlToUse);
 
             //Localizing all strings
             TextBlock tempTextBlock = new TextBlock();
@@ -69,7 +69,7 @@ namespace WordTransitionHelper
 
             tempTextBlock = null;
 
-            base.Localize(xmlUri.Stream);
+            base.Localize(info.Stream);
             ApplyRibbonMetaData();
         }
 

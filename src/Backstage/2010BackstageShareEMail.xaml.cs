@@ -47,9 +47,9 @@ namespace WordTransitionHelper
             //Loading the appropriate XML file
             string myXmlString = ConfigManager.GetXMLURI("2010RibbonBackstageShareEMail");
             Uri xmlToUse = new Uri(myXmlString, UriKind.Relative);
-            StreamResourceInfo xmlUri = Application.GetResourceStream(ConfigManager.ResourceZIP, xmlToUse);
+            StreamResourceInfo info = Application.GetResourceStream(ConfigManager.ResourceZIP, xmlToUse);
 
-            base.Localize(xmlUri.Stream);
+            base.Localize(info.Stream);
             ApplyRibbonMetaData();
         }
 
